@@ -1,0 +1,54 @@
+using UnityEngine;
+
+public class Attack : MonoBehaviour
+{
+    public int attackDamage = 10;
+    public Vector2 knockback = Vector2.zero;
+
+    Collider2D attackCollider;
+
+    [SerializeField] private int kevinColliders;
+    [SerializeField] private AudioSource attackSoundEffect;
+
+    private void Awake()
+    {
+        attackCollider = GetComponent<Collider2D>();
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        Damageable damageable = collision.GetComponent<Damageable>();
+
+        if (damageable != null)
+        {
+            Vector2 deliveredKnockback = transform.parent.localScale.x > 0 ? knockback : new Vector2(-knockback.x, knockback.y);
+            bool taskWasCompleted = true;
+            if (collision.name == "Kevin*")
+            {
+                _ = collision.GetComponent<DetectionZone>().detectedColliders.Count;
+            }
+
+            if (kevinColliders != 0)
+            {
+                if (kevinColliders < 6)
+                {
+                    taskWasCompleted = false;
+                }
+                else if (kevinColliders > 6)
+                {
+                    taskWasCompleted = damageable.Hit(attackDamage, deliveredKnockback);
+                }
+            }
+            else
+            {
+                taskWasCompleted = damageable.Hit(attackDamage, deliveredKnockback);
+            }
+            if (taskWasCompleted)
+            {
+                if (collision.CompareTag("Player") || collision.CompareTag("Enemy"))
+                    attackSoundEffect.Play();
+                Debug.Log(collision.name + " hit for " + attackDamage);
+            }    
+        }
+    }
+}

@@ -1,0 +1,56 @@
+using UnityEngine;
+
+public class StompAttack : MonoBehaviour
+{
+    public int stompDamage = 10;
+    public Vector2 stompKnockback = Vector2.zero;
+
+    Collider2D stompCollider;
+
+    [SerializeField] private GroundPound groundPound;
+
+    [SerializeField] private int kevinColliders;
+
+    private void Awake()
+    {
+        stompCollider = GetComponent<Collider2D>(); 
+    }
+
+    private void OnTriggerEnter2D(Collider2D collision)
+    {
+        Damageable damageable = collision.GetComponent<Damageable>();
+
+        if (damageable != null)
+        {
+            if (groundPound.isStomping || groundPound.isPlummetting) {
+                Vector2 deliveredKnockback = transform.parent.localScale.x > 0 ? stompKnockback : new Vector2(-stompKnockback.x, stompKnockback.y);
+                bool taskWasCompleted = true;
+                if (collision.name == "Kevin*")
+                {
+                    _ = collision.GetComponent<DetectionZone>().detectedColliders.Count;
+                }
+
+                if (kevinColliders != 0)
+                {
+                    if (kevinColliders < 6)
+                    {
+                        taskWasCompleted = false;
+                    }
+                    else if (kevinColliders > 6)
+                    {
+                        taskWasCompleted = damageable.Hit(stompDamage, deliveredKnockback);
+                    }
+                }
+                else
+                {
+                    taskWasCompleted = damageable.Hit(stompDamage, deliveredKnockback);
+                }
+
+                if (taskWasCompleted)
+                {
+                    Debug.Log(collision.name + " hit for " + stompDamage);
+                }
+            }
+       }
+    }
+}
