@@ -241,7 +241,7 @@ public static class GameHost
 
         GameObject kevin = Enemy("Kevin", 140, 1.5f, 2, 2);
         kevin.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
-        foreach (float half in new[] { 14f, 12, 10, 8, 6, 4, 2.5f })
+        foreach (float half in new[] { 14f, 12, 10, 8, 6, 4, 1.2f })
             Box(kevin, half * 2, half * 2, true);
         Damageable damageable = kevin.AddComponent<Damageable>();
         DetectionZone zone = kevin.AddComponent<DetectionZone>();

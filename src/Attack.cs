@@ -23,10 +23,7 @@ public class Attack : MonoBehaviour
         {
             Vector2 deliveredKnockback = transform.parent.localScale.x > 0 ? knockback : new Vector2(-knockback.x, knockback.y);
             bool taskWasCompleted = true;
-            if (collision.name == "Kevin*")
-            {
-                _ = collision.GetComponent<DetectionZone>().detectedColliders.Count;
-            }
+            kevinColliders = collision.name.StartsWith("Kevin") ? collision.GetComponent<DetectionZone>().detectedColliders.Count : 0;
 
             if (kevinColliders != 0)
             {

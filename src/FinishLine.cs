@@ -19,6 +19,7 @@ public class FinishLine : MonoBehaviour
         if(collision.gameObject.name == "Player" && !levelCompleted && canProceed)
         {
             levelCompleted = true;
+            finishSound.Play();
 
             Invoke("CompleteLevel", 2f);
         }

@@ -94,7 +94,7 @@ public class PlayerController : MonoBehaviour
                 attackAreaTransform.position = new Vector2(attackAreaTransform.position.x + 2, attackAreaTransform.position.y);
                 attackAreaTransform.Rotate(0f, 180f, 0 * Time.deltaTime);
             }
-            IsFacingRight = false;
+            IsFacingRight = true;
         } else if (dirX < 0f)
         {
             state = MovementState.running;
@@ -103,7 +103,7 @@ public class PlayerController : MonoBehaviour
                 attackAreaTransform.position = new Vector2(attackAreaTransform.position.x - 2, attackAreaTransform.position.y);
                 attackAreaTransform.Rotate(0f, 180f, 0 * Time.deltaTime);
             }
-            IsFacingRight = true;
+            IsFacingRight = false;
         } else
         {
             state = MovementState.idle;
@@ -150,5 +150,6 @@ public class PlayerController : MonoBehaviour
 
     public void OnHit(int damage, Vector2 knockback)
     {
+        rb.velocity = new Vector2(knockback.x, rb.velocity.y + knockback.y);
     }
 }

@@ -1,6 +1,7 @@
 /*
- * Moves a projectile along x, with the direction given by the sign of its x scale, and deactivates
- * it on touching any trigger collider.
+ * Moves a projectile along x, with the direction given by the sign of its x scale, hits the
+ * Damageable it touches with the mirrored knockback, and deactivates it on touching any trigger
+ * collider.
  */
 using UnityEngine;
 
@@ -15,7 +16,6 @@ public class Projectile : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        gameObject.SetActive(false);
         rb = GetComponent<Rigidbody2D>();
     }
 
@@ -32,6 +32,7 @@ public class Projectile : MonoBehaviour
         // Knockback is mirrored to match travel: with knockback (2, 1) and a negative x scale it
         // becomes (-2, 1).
         Vector2 deliveredKnockback = transform.localScale.x > 0 ? knockback : new Vector2(-knockback.x, knockback.y);
+        damageable?.Hit(damage, deliveredKnockback);
 
         gameObject.SetActive(false);
     }

@@ -25,10 +25,7 @@ public class StompAttack : MonoBehaviour
             if (groundPound.isStomping || groundPound.isPlummetting) {
                 Vector2 deliveredKnockback = transform.parent.localScale.x > 0 ? stompKnockback : new Vector2(-stompKnockback.x, stompKnockback.y);
                 bool taskWasCompleted = true;
-                if (collision.name == "Kevin*")
-                {
-                    _ = collision.GetComponent<DetectionZone>().detectedColliders.Count;
-                }
+                kevinColliders = collision.name.StartsWith("Kevin") ? collision.GetComponent<DetectionZone>().detectedColliders.Count : 0;
 
                 if (kevinColliders != 0)
                 {

@@ -17,11 +17,15 @@ public abstract class PlayTest
         GameHost.Load(scene);
     }
 
-    protected static GameObject Player => GameObject.FindGameObjectWithTag("Player");
+    protected static PlayerController Player => Find<PlayerController>();
 
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
     protected static void Run(string line) => GameHost.Run(line);
 
-    protected static void Place(GameObject gameObject, float x, float y) => gameObject.transform.position = new Vector3(x, y, 0);
+    protected bool Logged(string line) => console.ToString().Contains(line);
+
+    protected static int Health(Component component) => component.GetComponent<Damageable>().Health;
+
+    protected static void Place(Component component, float x, float y) => component.transform.position = new Vector3(x, y, 0);
 }

@@ -55,4 +55,38 @@ public class PlayerTests : PlayTest
         Assert.False(Player.transform.IsChildOf(platform.transform));
         Assert.False(Player.GetComponent<LineRenderer>().enabled);
     }
+
+    [Fact]
+    public void TurningFlipsThePlayerAndMovesTheAttackAreaOnce()
+    {
+        Transform attackArea = Player.GetComponent<Animator>().states.Find(s => s.name == "attack").objects[0].transform;
+        Run("10 right");
+        Assert.True(Player.IsFacingRight);
+        Assert.Equal(1, attackArea.localPosition.x, 3);
+
+        Run("10 left");
+        Assert.False(Player.IsFacingRight);
+        Assert.True(Player.transform.localScale.x < 0);
+        Assert.Equal(-1, attackArea.localPosition.x, 3);
+        Assert.Equal(180, attackArea.rotation.eulerAngles.y);
+    }
+
+    [Fact]
+    public void AHitPushesThePlayerAndTheHealthBarFollows()
+    {
+        Damageable damageable = Player.GetComponent<Damageable>();
+        Run("1");
+        Assert.True(damageable.Hit(3, new Vector2(0, 8)));
+        Assert.False(damageable.Hit(3, Vector2.zero));
+        Run("5");
+        Assert.True(Player.transform.position.y > 1.5f);
+        Assert.Equal(7, Find<UnityEngine.UI.Slider>().value);
+
+        Run("10");
+        Assert.True(damageable.Hit(3, Vector2.zero));
+        damageable.Heal(5);
+        Assert.Equal(9, damageable.Health);
+        damageable.Heal(5);
+        Assert.Equal(10, damageable.Health);
+    }
 }
