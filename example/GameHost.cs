@@ -41,6 +41,7 @@ public static class GameHost
     public static void Run(string line)
     {
         string[] words = line.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+        Input.held.Clear();
         if (words.Length > 1 && words[0] == "click")
         {
             Button button = Engine.Active().Select(g => g.GetComponent<Button>()).FirstOrDefault(b => b != null && b.name == string.Join(" ", words.Skip(1)));
@@ -48,7 +49,6 @@ public static class GameHost
             Engine.Frame();
             return;
         }
-        Input.held.Clear();
         try
         {
             for (int i = 1; i < words.Length; i++)
