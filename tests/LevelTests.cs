@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class LevelTests : PlayTest
@@ -9,20 +8,20 @@ public class LevelTests : PlayTest
     {
         Place(Player, 10, 1);
         Run("150");
-        Assert.False(Logged("sound: Finish Line"));
-        Assert.Equal("Level 1", SceneManager.GetActiveScene().name);
+        Assert.Equal(0, Logged("sound: Finish Line"));
+        Assert.Equal("Level 1", Scene);
 
         Place(Player, 0, 1);
         Run("30 left");
         Assert.Equal("1 gems left", Find<TMPro.TMP_Text>().text);
-        Assert.True(Logged("sound: Collect Sound"));
+        Assert.Equal(1, Logged("sound: Collect Sound"));
         Assert.Contains(Engine.Active(), o => o.name == "Gem Effect(Clone)");
         Assert.DoesNotContain(Engine.Active(), o => o.name == "Gem" && o.transform.position.x < 0);
 
         Run("100 right");
         Assert.Equal("Collected All Gems!", Find<TMPro.TMP_Text>().text);
-        Assert.True(Logged("sound: Finish Line"));
+        Assert.Equal(1, Logged("sound: Finish Line"));
         Run("100");
-        Assert.Equal("End Menu", SceneManager.GetActiveScene().name);
+        Assert.Equal("End Menu", Scene);
     }
 }

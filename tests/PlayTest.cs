@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 // The engine's state is static: one test at a time.
@@ -19,11 +20,13 @@ public abstract class PlayTest
 
     protected static PlayerController Player => Find<PlayerController>();
 
+    protected static string Scene => SceneManager.GetActiveScene().name;
+
     protected static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
 
     protected static void Run(string line) => GameHost.Run(line);
 
-    protected bool Logged(string line) => console.ToString().Contains(line);
+    protected int Logged(string line) => console.ToString().Split(line).Length - 1;
 
     protected static int Health(Component component) => component.GetComponent<Damageable>().Health;
 
