@@ -72,8 +72,7 @@ namespace UnityEngine
 
     public static class Physics2D
     {
-        public static float gravity = -9.81f;
-        const float Skin = 1e-4f, Touch = 0.01f;
+        const float Gravity = -9.81f, Skin = 1e-4f, Touch = 0.01f;
         static HashSet<(Collider2D, Collider2D)> contacts = new HashSet<(Collider2D, Collider2D)>();
 
         // The box swept from origin along direction by distance; the first collider of the mask that it overlaps.
@@ -99,7 +98,7 @@ namespace UnityEngine
             {
                 if (body.bodyType != RigidbodyType2D.Dynamic)
                     continue;
-                body.velocity.y += gravity * body.gravityScale * deltaTime;
+                body.velocity.y += Gravity * body.gravityScale * deltaTime;
                 body.transform.position = body.transform.position + new Vector3(body.velocity.x * deltaTime, 0, 0);
                 PushOut(body, colliders, true);
                 body.transform.position = body.transform.position + new Vector3(0, body.velocity.y * deltaTime, 0);
