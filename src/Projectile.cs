@@ -32,7 +32,10 @@ public class Projectile : MonoBehaviour
         // Knockback is mirrored to match travel: with knockback (2, 1) and a negative x scale it
         // becomes (-2, 1).
         Vector2 deliveredKnockback = transform.localScale.x > 0 ? knockback : new Vector2(-knockback.x, knockback.y);
-        damageable?.Hit(damage, deliveredKnockback);
+        if (damageable != null)
+        {
+            damageable.Hit(damage, deliveredKnockback);
+        }
 
         gameObject.SetActive(false);
     }
