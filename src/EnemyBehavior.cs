@@ -25,7 +25,7 @@ public class EnemyBehavior : MonoBehaviour
     void Update()
     {
         // Check if the player is in aggro range
-        if (Vector3.Distance(transform.position, player.position) < aggroRange && !isAggressive)
+        if (Vector3.Distance(transform.position, player.position) < aggroRange)
         {
             // Set aggro state to true
             isAggressive = true;

@@ -119,7 +119,7 @@ public class PlayerController : MonoBehaviour
         } else if (groundPound.isPlummetting)
         {
             state = MovementState.plummetting;
-        } else if (groundPound.isStomping && state == MovementState.plummetting)
+        } else if (groundPound.isStomping)
         {
             state = MovementState.stomping;
         }

@@ -72,8 +72,9 @@ public class EnemyTests : PlayTest
         Assert.Equal(start, X(chaser));
 
         Place(Player, start - 2.5f, 1);
-        Run("60");
+        Run("10");
         Assert.True(X(chaser) < start - 0.5f);
+        Run("50");
         Assert.Equal(1, Logged("Enemy collided with the player!"));
     }
 

@@ -32,6 +32,7 @@ public class PlayerTests : PlayTest
 
         Assert.False(groundPound.isPlummetting);
         Assert.True(groundPound.isStomping);
+        Assert.Equal("stomping", Player.GetComponent<Animator>().current.name);
         Assert.False(bull.GetComponent<Damageable>().IsAlive);
         Assert.Contains("Bull hit for 10", console.ToString());
     }
