@@ -27,7 +27,7 @@ public class Attack : MonoBehaviour
 
             if (kevinColliders != 0)
             {
-                if (kevinColliders < 6)
+                if (kevinColliders <= 6)
                 {
                     taskWasCompleted = false;
                 }

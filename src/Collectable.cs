@@ -18,7 +18,8 @@ public class Collectable : MonoBehaviour
 
             if (player != null && levelManager != null) {
                 Debug.Log("collected");
-                collectableCounter.DecreaseCollectableCount();
+                if (collectableCounter != null)
+                    collectableCounter.DecreaseCollectableCount();
                 levelManager.CollectCollectable();
 
                 if(collectSound != null)

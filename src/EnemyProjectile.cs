@@ -42,10 +42,10 @@ public class EnemyProjectile : MonoBehaviour
     {
         if (collision.gameObject.CompareTag("Player"))
         {
-            // Destroy takes effect at the end of the frame, so the next line still runs and takes
-            // one point off Health.
+            // Destroy takes effect at the end of the frame, so the next line still runs and hits
+            // the player for projDamage.
             Destroy(gameObject);
-            collision.gameObject.GetComponent<Damageable>().Health -= 1;
+            collision.gameObject.GetComponent<Damageable>().Hit(projDamage, knockback);
         }
         else
         {

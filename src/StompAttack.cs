@@ -29,7 +29,7 @@ public class StompAttack : MonoBehaviour
 
                 if (kevinColliders != 0)
                 {
-                    if (kevinColliders < 6)
+                    if (kevinColliders <= 6)
                     {
                         taskWasCompleted = false;
                     }

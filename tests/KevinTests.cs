@@ -50,7 +50,7 @@ public class KevinTests : PlayTest
         Run("1 attack");
         Run("10");
         Assert.Equal(0, Health(thrower));
-        Assert.Equal(3, Logged("sound: Sword Sound"));
+        Assert.Equal(2, Logged("sound: Sword Sound"));
     }
 
     void PlaceAt(float distance) => Place(Player, kevin.transform.position.x - distance, 1);
