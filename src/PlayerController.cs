@@ -73,7 +73,6 @@ public class PlayerController : MonoBehaviour
             if (animator.GetBool("hasSword") && Input.GetKeyDown(KeyCode.Mouse0) && !groundPound.isPlummetting)
             {
                 animator.SetTrigger("attack");
-                animator.GetType(); 
             }
 
             UpdateAnimationState();
