@@ -32,7 +32,7 @@ public class Collectable : MonoBehaviour
 
             if(collectedEffect != null)
             {
-                GameObject collectFX = Instantiate(collectedEffect, transform.position, Quaternion.identity);
+                Instantiate(collectedEffect, transform.position, Quaternion.identity);
             }
             Destroy(gameObject);
         }
