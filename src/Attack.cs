@@ -22,25 +22,25 @@ public class Attack : MonoBehaviour
         if (damageable != null)
         {
             Vector2 deliveredKnockback = transform.parent.localScale.x > 0 ? knockback : new Vector2(-knockback.x, knockback.y);
-            bool taskWasCompleted = true;
+            bool hitLanded = true;
             kevinColliders = collision.name.StartsWith("Kevin") ? collision.GetComponent<DetectionZone>().detectedColliders.Count : 0;
 
             if (kevinColliders != 0)
             {
                 if (kevinColliders <= 6)
                 {
-                    taskWasCompleted = false;
+                    hitLanded = false;
                 }
                 else if (kevinColliders > 6)
                 {
-                    taskWasCompleted = damageable.Hit(attackDamage, deliveredKnockback);
+                    hitLanded = damageable.Hit(attackDamage, deliveredKnockback);
                 }
             }
             else
             {
-                taskWasCompleted = damageable.Hit(attackDamage, deliveredKnockback);
+                hitLanded = damageable.Hit(attackDamage, deliveredKnockback);
             }
-            if (taskWasCompleted)
+            if (hitLanded)
             {
                 if (collision.CompareTag("Player") || collision.CompareTag("Enemy"))
                     attackSoundEffect.Play();

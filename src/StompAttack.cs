@@ -24,26 +24,26 @@ public class StompAttack : MonoBehaviour
         {
             if (groundPound.isStomping || groundPound.isPlummetting) {
                 Vector2 deliveredKnockback = transform.parent.localScale.x > 0 ? stompKnockback : new Vector2(-stompKnockback.x, stompKnockback.y);
-                bool taskWasCompleted = true;
+                bool hitLanded = true;
                 kevinColliders = collision.name.StartsWith("Kevin") ? collision.GetComponent<DetectionZone>().detectedColliders.Count : 0;
 
                 if (kevinColliders != 0)
                 {
                     if (kevinColliders <= 6)
                     {
-                        taskWasCompleted = false;
+                        hitLanded = false;
                     }
                     else if (kevinColliders > 6)
                     {
-                        taskWasCompleted = damageable.Hit(stompDamage, deliveredKnockback);
+                        hitLanded = damageable.Hit(stompDamage, deliveredKnockback);
                     }
                 }
                 else
                 {
-                    taskWasCompleted = damageable.Hit(stompDamage, deliveredKnockback);
+                    hitLanded = damageable.Hit(stompDamage, deliveredKnockback);
                 }
 
-                if (taskWasCompleted)
+                if (hitLanded)
                 {
                     Debug.Log(collision.name + " hit for " + stompDamage);
                 }
